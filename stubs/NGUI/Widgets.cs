@@ -1,0 +1,66 @@
+// Replaces NGUI: the widgets the scripts use. Nothing is drawn; the host prints what is visible.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour {
+	public Color color = Color.white;
+	public int width = 100;
+	public int height = 100;
+
+	public void SetDimensions(int w, int h) {
+		width = w;
+		height = h;
+	}
+
+	/// <summary>Nothing to rebuild: this replacement draws no geometry.</summary>
+	public bool UpdateGeometry(int frame) {
+		return true;
+	}
+}
+
+public class UILabel : UIWidget {
+	public string text = "";
+
+	/// <summary>The address of the label's [url=...] link, or null when it has none.</summary>
+	public string GetUrlAtPosition(Vector3 worldPos) {
+		int start = text.IndexOf("[url=");
+		int end = start < 0 ? -1 : text.IndexOf(']', start);
+		return end < 0 ? null : text.Substring(start + 5, end - start - 5);
+	}
+}
+
+public class UISprite : UIWidget {
+	public string spriteName = "";
+}
+
+public class UITexture : UIWidget {
+	public Texture mainTexture;
+}
+
+/// <summary>Shows its lines, one paragraph each, in its text label.</summary>
+public class UITextList : MonoBehaviour {
+	public UILabel textLabel;
+	public List<string> paragraphs = new List<string>();
+
+	public void Add(string text) {
+		paragraphs.Add(text);
+		textLabel.text = string.Join("\n", paragraphs);
+	}
+
+	public void Clear() {
+		paragraphs.Clear();
+		textLabel.text = "";
+	}
+}
+
+public class UISlider : MonoBehaviour {
+	public float value;
+}
+
+public class UIAnchor : MonoBehaviour {
+	public Vector2 relativeOffset;
+}
+
+public class UIPanel : MonoBehaviour { }
+
+public class UILocalize : MonoBehaviour { }
