@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>Loads the example's scenes on a fresh data folder and acts through its commands.</summary>
+public static class Play {
+	public static void Load(string scene = "MainScene") {
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "guia-tests", Guid.NewGuid().ToString("N"));
+		Input.touches = new Touch[0];
+		Input.location = new LocationService();
+		Input.compass = new Compass();
+		Scenes.Register();
+		Commands.Load(scene);
+	}
+
+	public static void Do(params string[] lines) {
+		foreach (string line in lines) Commands.Execute(line);
+	}
+
+	public static GameObject Find(string name) {
+		return Engine.Find(name);
+	}
+
+	public static bool Shown(string name) {
+		GameObject go = Engine.Find(name);
+		return go != null && go.activeInHierarchy;
+	}
+
+	public static string Text(string name) {
+		return Find(name).GetComponent<UILabel>().text;
+	}
+}
