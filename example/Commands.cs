@@ -130,7 +130,7 @@ public static class Commands {
 			UILabel label = w as UILabel;
 			if (label != null && label.text != "") parts.Add("\"" + label.text.Replace("\n", " | ") + "\"");
 			if (w is UISprite && ((UISprite)w).spriteName != go.name) parts.Add("sprite " + ((UISprite)w).spriteName);
-			if (w is UITexture) parts.Add("texture " + ((UITexture)w).mainTexture + " " + w.width + "x" + w.height);
+			if (w is UITexture && ((UITexture)w).mainTexture != null) parts.Add("texture " + ((UITexture)w).mainTexture + " " + w.width + "x" + w.height);
 			if (go.GetComponent<UIButtonMessage>() != null) parts.Add("button");
 			UISlider slider = go.GetComponent<UISlider>();
 			if (slider != null) parts.Add("progress " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));

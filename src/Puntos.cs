@@ -67,6 +67,7 @@ public class Puntos : MonoBehaviour {
 		index = 0;														//Seteamos el indice del punto a 0
 		InformationManager.instance.Show();								//Activamos el script que se encarga de mostrar la información de los puntos
 		InformationManager.instance.SetFotosButton(true);
+		InformationManager.instance.SetEstoyAquiButton(true);
 		ConfigurePointInfo();
 		// 400 is above the 200 threshold in ResizePlugin.SetSize, so the resize handle stays
 		// usable for points.
@@ -77,6 +78,7 @@ public class Puntos : MonoBehaviour {
 		NGUITools.SetActive(downloadPointButton, false);
 		NGUITools.SetActive(downloadedSprite, false);
 		InformationManager.instance.SetFotosButton(false);
+		InformationManager.instance.SetEstoyAquiButton(false);
 		InformationManager.instance.Hide();
 		InformationManager.instance.SetMapImage(false);
 		MapManager.instance.DeselectMarker();
