@@ -4,8 +4,10 @@ using UnityEngine;
 
 /// <summary>Loads the example's scenes on a fresh data folder and acts through its commands.</summary>
 public static class Play {
-	public static void Load(string scene = "MainScene") {
+	/// <summary>Before the scene loads, prepare gets the new data folder.</summary>
+	public static void Load(string scene = "MainScene", Action<string> prepare = null) {
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "guia-tests", Guid.NewGuid().ToString("N"));
+		if (prepare != null) prepare(Application.persistentDataPath);
 		Input.touches = new Touch[0];
 		Input.location = new LocationService();
 		Input.compass = new Compass();

@@ -21,7 +21,12 @@ namespace UnityEngine {
 	}
 
 	public static class Application {
-		public static string persistentDataPath = Path.GetTempPath();
+		static string dataPath = Path.GetTempPath();
+		/// <summary>The host sets it; like a device's, the folder always exists.</summary>
+		public static string persistentDataPath {
+			get { return Directory.CreateDirectory(dataPath).FullName; }
+			set { dataPath = value; }
+		}
 		public static void LoadLevel(string name) { Engine.LoadLater(name); }
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
 	}
@@ -60,7 +65,6 @@ namespace UnityEngine {
 		public static int GetInt(string key) { int v; return Values().TryGetValue(key, out v) ? v : 0; }
 		public static void SetInt(string key, int value) {
 			Values()[key] = value;
-			Directory.CreateDirectory(Application.persistentDataPath);
 			File.WriteAllLines(file, values.Select(p => p.Key + "=" + p.Value));
 		}
 	}
