@@ -144,7 +144,7 @@ public static class Commands {
 			if (w != null) {
 				if (!w.enabled) parts.Add("disabled");
 				if (w.color.r != 1 || w.color.g != 1 || w.color.b != 1) parts.Add("colour " + w.color);
-				if (go.transform.localPosition.magnitude > 0.01f) parts.Add("at " + (Vector2)go.transform.localPosition);
+				if (((Vector2)go.transform.localPosition).magnitude > 0.01f) parts.Add("at " + (Vector2)go.transform.localPosition);
 				if (go.transform.eulerAngles.z != 0) parts.Add("turned " + go.transform.eulerAngles.z.ToString("0", CultureInfo.InvariantCulture));
 			}
 			if (go.name == "Sprite" && parts.Count == 1) continue;

@@ -199,7 +199,7 @@ public static class Scenes {
 		info.maxScalePhoto = 220;
 
 		// Photos.
-		GameObject picture = Obj("DraggablePicture", ui, false);
+		GameObject picture = Obj("DraggablePicture", ui, false, 0, 0, -10);
 		picture.tag = "imagen";
 		info.uiTexture = picture.AddComponent<UITexture>();
 		picture.AddComponent<UIDragObject>().target = picture.transform;

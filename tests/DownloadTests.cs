@@ -16,10 +16,6 @@ public class DownloadTests {
 		Play.Do("click MapButton", "click PuntosButton", "wait 0.05", "click DownloadPointButton");
 	}
 
-	static void WaitWhile(System.Func<bool> busy) {
-		for (int i = 0; i < 50 && busy(); i++) Play.Do("wait 0.1");
-	}
-
 	[Fact]
 	public void DownloadFetchesSavesMarksAndLoadsTheBundle() {
 		using (BundleServer server = new BundleServer()) {
@@ -33,7 +29,7 @@ public class DownloadTests {
 			Assert.True(MyBundleManager.instance.downloading);
 			Assert.True(Play.Shown("CancelDownloadButton") && !Play.Shown("DownloadButton"));
 			LoadedBundle lb = MyBundleManager.instance.loadedBundles[0];
-			WaitWhile(() => !lb.isLoaded);
+			Play.WaitFor(() => lb.isLoaded);
 			Assert.True(File.Exists(BundleFile("ayuntamiento")));
 			Assert.True(lb.isDownloaded && !MyBundleManager.instance.downloading);
 			Assert.Equal(1, PlayerPrefs.GetInt("0"));
@@ -70,7 +66,7 @@ public class DownloadTests {
 			foreach (string url in new[] { server.url + "missing/", "http://127.0.0.1:9/" }) {
 				OpenDownloadOfFirstPoint(url);
 				Play.Do("click DownloadButton");
-				WaitWhile(() => !DebugManager.instance.debugList.paragraphs.Any(p => p.StartsWith("ERROR")));
+				Play.WaitFor(() => DebugManager.instance.debugList.paragraphs.Any(p => p.StartsWith("ERROR")));
 				Play.Do("wait 0.1");
 				Assert.Contains(DebugManager.instance.debugList.paragraphs, p => p.StartsWith("ERROR"));
 				Assert.False(File.Exists(BundleFile("ayuntamiento")) || Play.Shown("LoadingWindow"));
@@ -84,8 +80,8 @@ public class DownloadTests {
 			File.Copy(Path.Combine(BundleServer.folder, "android_puente.unity3d"), Path.Combine(dir, "android_puente.unity3d"));
 			PlayerPrefs.SetInt("1", 1);
 		});
-		Play.Do("wait 0.2");
 		LoadedBundle lb = MyBundleManager.instance.loadedBundles[2];
+		Play.WaitFor(() => lb.isLoaded);
 		Assert.True(lb.isDownloaded && lb.isLoaded);
 		Assert.Equal(4, lb.images.Count);
 		Assert.Equal(1, PlayerPrefs.GetInt("2"));
@@ -95,8 +91,8 @@ public class DownloadTests {
 	[Fact]
 	public void BundleQueriesFindImagesTagsAndTextures() {
 		Play.Load(prepare: dir => File.Copy(Path.Combine(BundleServer.folder, "android_ayuntamiento.unity3d"), Path.Combine(dir, "android_ayuntamiento.unity3d")));
-		Play.Do("wait 0.2");
 		MyBundleManager m = MyBundleManager.instance;
+		Play.WaitFor(() => m.loadedBundles[0].isLoaded);
 		Assert.Equal(new[] { "portada", "pagina1", "pagina2" }, m.GetImagesByTags(new List<string> { "libro" }).Select(i => i.name));
 		Assert.Equal(new[] { "imagen", "libro" }, m.GetAllTags());
 		Assert.Equal(640, m.GetTextureByName("ayuntamiento_3").width);

@@ -19,6 +19,11 @@ public static class Play {
 		foreach (string line in lines) Commands.Execute(line);
 	}
 
+	/// <summary>Lets the game run until the condition holds, five seconds at most.</summary>
+	public static void WaitFor(Func<bool> done) {
+		for (int i = 0; i < 50 && !done(); i++) Do("wait 0.1");
+	}
+
 	public static GameObject Find(string name) {
 		return Engine.Find(name);
 	}
