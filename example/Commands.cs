@@ -148,7 +148,8 @@ public static class Commands {
 				if (go.transform.eulerAngles.z != 0) parts.Add("turned " + go.transform.eulerAngles.z.ToString("0", CultureInfo.InvariantCulture));
 			}
 			if (go.name == "Sprite" && parts.Count == 1) continue;
-			string name = go.name == "Sprite" ? go.transform.parent.gameObject.name + "/Sprite" : go.name;
+			bool inner = go.name == "Sprite" || go.transform.parent != null && go.transform.parent.GetComponent<InvAttachmentPoint>() != null;
+			string name = inner ? go.transform.parent.gameObject.name + "/" + go.name : go.name;
 			sb.Append(name + ": " + string.Join(", ", parts) + "\n");
 		}
 		if (UIItemSlot.held != null) sb.Append("Cursor holds: " + UIItemSlot.held.name + "\n");

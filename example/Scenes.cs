@@ -13,6 +13,7 @@ public static class Scenes {
 	public static void Register() {
 		Engine.scenes["Logo"] = () => new GameObject("Logo").AddComponent<LogoScript>();
 		Engine.scenes["MainScene"] = BuildMain;
+		Engine.scenes["Inventory"] = InventoryScene.Build;
 	}
 
 	public static GameObject Obj(string name, GameObject parent, bool active = true, float x = 0, float y = 0, float z = 0) {

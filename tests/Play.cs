@@ -11,6 +11,7 @@ public static class Play {
 		Input.touches = new Touch[0];
 		Input.location = new LocationService();
 		Input.compass = new Compass();
+		UIItemSlot.held = null;
 		Scenes.Register();
 		Commands.Load(scene);
 	}
