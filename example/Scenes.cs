@@ -43,7 +43,7 @@ public static class Scenes {
 		BoxCollider c = go.AddComponent<BoxCollider>();
 		c.size = new Vector3(100, 60, 1);
 		UIButtonMessage m = go.AddComponent<UIButtonMessage>();
-		m.target = target == null ? null : target.gameObject;
+		m.target = target.gameObject;
 		m.functionName = function;
 		return go;
 	}
@@ -158,7 +158,6 @@ public static class Scenes {
 		info.labelTitle.transform.localPosition = new Vector3(0, 200, 0);
 		GameObject panel = Obj("InfoPanel", ui, false);
 		info.contentInformationPanel = panel;
-		info.contentPanel = panel.AddComponent<UIPanel>();
 		UISprite background = Sprite("InfoBackground", panel, "fondo_info");
 		UILabel text = Label("InfoText", panel, "");
 		info.textList = text.gameObject.AddComponent<UITextList>();
@@ -191,13 +190,9 @@ public static class Scenes {
 		info.cameraInformation = Obj("ARInformation", ui, false);
 		info.arInformationLabel = Label("ARLabel", info.cameraInformation, "");
 		info.camara2D = cam2D;
-		info.pageDuration = 0.5f;
-		info.openBookDuration = 1;
 		info.pageVelocity = 1;
 		info.turnPageSound = new AudioClip { name = "pasar_pagina" };
 		info.lockedTexture = Art("bloqueado", 256, 256);
-		info.minScalePhoto = 70;
-		info.maxScalePhoto = 220;
 
 		// Photos.
 		GameObject picture = Obj("DraggablePicture", ui, false, 0, 0, -10);
@@ -253,10 +248,6 @@ public static class Scenes {
 		edificios.cam2D = cam2D;
 		libros.camera3D = camera3D;
 		libros.cameraAR = arCamera.GetComponent<Camera>();
-		edificios.position3D = Obj("Position3D", null, true, 0, 0, 200).transform;
-		libros.position3D = Obj("PositionLibro", null, true, 0, 0, 300).transform;
-		orbit.positionEdificios = edificios.position3D;
-		orbit.positionLibro = libros.position3D;
 		orbit.positionOrbitEdificios = Obj("OrbitEdificios", null, true, 0, 0, 200).transform;
 		orbit.positionOrbitLibros = Obj("OrbitLibros", null, true, 0, 0, 300).transform;
 		orbit.target = orbit.positionOrbitEdificios;
@@ -272,7 +263,6 @@ public static class Scenes {
 		edificios.edificioLocked = Obj("EdificioLocked", null, false, 0, 0, 200);
 		edificios.edificioLocked.AddComponent<Renderer>().material.mainTexture = info.lockedTexture;
 		libros.libro3DLocked = Obj("LibroLocked", null, false, 0, 0, 300);
-		libros.libro3DLockedParent = libros.libro3DLocked;
 		GameObject lockedModel = Obj("LibroLockedModel", libros.libro3DLocked);
 		lockedModel.AddComponent<Renderer>().material.mainTexture = info.lockedTexture;
 		Anim(lockedModel, Clip("open_ayuntamiento", 1));
@@ -280,7 +270,6 @@ public static class Scenes {
 		libros.botonSiguiente = Button("BookNextButton", ui, info, "Click_NextButton", false);
 		cameraManager.ARCamera = arCamera;
 		cameraManager.opacityPanel = Sprite("AROpacityPanel", ui, "opacidad", false).gameObject;
-		cameraManager.bookARTransform = arCamera.transform;
 
 		// Points, their bundles and the office.
 		string[] ids = { "ayuntamiento", "iglesia", "puente" };

@@ -128,7 +128,7 @@ namespace UnityEngine {
 		public static bool ready { get { return true; } }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch {
 		public int fingerId;
