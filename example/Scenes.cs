@@ -55,6 +55,14 @@ public static class Scenes {
 		return go;
 	}
 
+	/// <summary>A hidden window with its text and a button.</summary>
+	static GameObject Window(string name, GameObject parent, string text, string button, Component target, string function) {
+		GameObject go = Obj(name, parent, false);
+		Label(name + "Text", go, text);
+		Button(button, go, target, function);
+		return go;
+	}
+
 	static Animation Anim(GameObject go, params AnimationClip[] clips) {
 		Animation a = go.AddComponent<Animation>();
 		foreach (AnimationClip c in clips) a.AddClip(c, c.name);
@@ -178,15 +186,9 @@ public static class Scenes {
 		info.fotosButton = Button("FotosButton", panel, info, "VerFotosDe", false);
 		info.helpButton = Button("HelpButton", ui, info, "ShowHelpWindow", false);
 		Button("InfoWindowButton", ui, info, "Click_ShowInfoWindow");
-		info.infoWindow = Obj("InfoWindow", ui, false);
-		Label("InfoWindowText", info.infoWindow, "Información de la aplicación");
-		Button("InfoWindowClose", info.infoWindow, info, "Click_HideInfoWindow");
-		info.messageWindow = Obj("HelpWindow", ui, false);
-		Label("HelpText", info.messageWindow, "Descarga el contenido del punto para verlo completo");
-		Button("HelpClose", info.messageWindow, info, "HideHelpWindow");
-		info.messageImagesWindow = Obj("HelpImagesWindow", ui, false);
-		Label("HelpImagesText", info.messageImagesWindow, "Descarga el punto para ver todas sus fotos");
-		Button("HelpImagesClose", info.messageImagesWindow, info, "HideHelpImagesWindow");
+		info.infoWindow = Window("InfoWindow", ui, "Información de la aplicación", "InfoWindowClose", info, "Click_HideInfoWindow");
+		info.messageWindow = Window("HelpWindow", ui, "Descarga el contenido del punto para verlo completo", "HelpClose", info, "HideHelpWindow");
+		info.messageImagesWindow = Window("HelpImagesWindow", ui, "Descarga el punto para ver todas sus fotos", "HelpImagesClose", info, "HideHelpImagesWindow");
 		info.cameraInformation = Obj("ARInformation", ui, false);
 		info.arInformationLabel = Label("ARLabel", info.cameraInformation, "");
 		info.camara2D = cam2D;
@@ -231,12 +233,8 @@ public static class Scenes {
 		info.imagenMapa.AddComponent<UITexture>();
 		map.gpsButton = Button("GpsButton", ui, map, "RefreshGPSData", false);
 		map.gpsButtonMessage = Label("GpsButtonMessage", map.panel, "Pulsa el GPS para situarte en el mapa").gameObject;
-		map.opacityPanel = Obj("OpacityPanel", ui, false);
-		Label("SearchingLabel", map.opacityPanel, "Buscando posición GPS...");
-		Button("CancelGpsButton", map.opacityPanel, map, "CancelLocalization");
-		map.gpsMessageWindow = Obj("GpsMessageWindow", ui, false);
-		Label("GpsMessageText", map.gpsMessageWindow, "No se ha podido obtener la posición GPS");
-		Button("GpsMessageClose", map.gpsMessageWindow, map, "HideGpsMessageWindow");
+		map.opacityPanel = Window("OpacityPanel", ui, "Buscando posición GPS...", "CancelGpsButton", map, "CancelLocalization");
+		map.gpsMessageWindow = Window("GpsMessageWindow", ui, "No se ha podido obtener la posición GPS", "GpsMessageClose", map, "HideGpsMessageWindow");
 		map.selectedMarkColor = new Color(1, 0, 0);
 		map.limiteCerca = 0.6f;
 		map.limiteLejos = 1.2f;
@@ -354,9 +352,7 @@ public static class Scenes {
 		bundles.progressBar.AddComponent<UISlider>();
 		bundles.miniProgressBar = Obj("MiniProgressBar", ui, false);
 		bundles.miniProgressBar.AddComponent<UISlider>();
-		downloads.MessageWindow = Obj("MessageWindow", ui, false);
-		Label("MessageText", downloads.MessageWindow, "La descarga se ha cancelado");
-		Button("MessageClose", downloads.MessageWindow, downloads, "HideMessageWindow");
+		downloads.MessageWindow = Window("MessageWindow", ui, "La descarga se ha cancelado", "MessageClose", downloads, "HideMessageWindow");
 		downloads.LoadingWindow = Obj("LoadingWindow", ui, false);
 		Label("LoadingText", downloads.LoadingWindow, "Cargando el contenido descargado...");
 		downloads.closeLoadingWindowButton = Button("CloseLoadingButton", downloads.LoadingWindow, downloads, "CloseLoadingWindow", false);
