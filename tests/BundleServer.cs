@@ -12,6 +12,11 @@ public sealed class BundleServer : IDisposable {
 	public readonly ManualResetEventSlim release = new ManualResetEventSlim(true);
 	public readonly string url;
 
+	/// <summary>Puts the sample bundle in the folder, as a finished download would.</summary>
+	public static void Copy(string bundle, string dir) {
+		File.Copy(Path.Combine(folder, "android_" + bundle + ".unity3d"), Path.Combine(dir, "android_" + bundle + ".unity3d"));
+	}
+
 	public BundleServer(bool hold = false) {
 		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
 		free.Start();

@@ -27,7 +27,7 @@ public class CameraTests {
 
 	[Fact]
 	public void FoundDownloadedBookOpensTurnsPagesHidesWhenLostAndRestoresItsButtons() {
-		Play.Load(prepare: dir => File.Copy(Path.Combine(BundleServer.folder, "android_ayuntamiento.unity3d"), Path.Combine(dir, "android_ayuntamiento.unity3d")));
+		Play.Load(prepare: dir => BundleServer.Copy("ayuntamiento", dir));
 		Play.WaitFor(() => MyBundleManager.instance.loadedBundles[0].isLoaded);
 		Play.Do("click CameraButton", "wait 0.1", "found 0 1");
 		Assert.True(Play.Shown("Libro_ayuntamiento"));

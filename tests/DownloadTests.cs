@@ -77,7 +77,7 @@ public class DownloadTests {
 	[Fact]
 	public void BundlesOnDiskLoadAtStartAndStaleKeysAreReset() {
 		Play.Load(prepare: dir => {
-			File.Copy(Path.Combine(BundleServer.folder, "android_puente.unity3d"), Path.Combine(dir, "android_puente.unity3d"));
+			BundleServer.Copy("puente", dir);
 			PlayerPrefs.SetInt("1", 1);
 		});
 		LoadedBundle lb = MyBundleManager.instance.loadedBundles[2];
@@ -90,7 +90,7 @@ public class DownloadTests {
 
 	[Fact]
 	public void BundleQueriesFindImagesTagsAndTextures() {
-		Play.Load(prepare: dir => File.Copy(Path.Combine(BundleServer.folder, "android_ayuntamiento.unity3d"), Path.Combine(dir, "android_ayuntamiento.unity3d")));
+		Play.Load(prepare: dir => BundleServer.Copy("ayuntamiento", dir));
 		MyBundleManager m = MyBundleManager.instance;
 		Play.WaitFor(() => m.loadedBundles[0].isLoaded);
 		Assert.Equal(new[] { "portada", "pagina1", "pagina2" }, m.GetImagesByTags(new List<string> { "libro" }).Select(i => i.name));
@@ -105,7 +105,7 @@ public class DownloadTests {
 		Assert.Equal("pagina2", m.loadedBundles[0].GetTextureForBookPage(1).name);
 		m.RemovePackageFromCache(0);
 		Assert.False(File.Exists(BundleFile("ayuntamiento")) || m.loadedBundles[0].isDownloaded);
-		File.Copy(Path.Combine(BundleServer.folder, "android_iglesia.unity3d"), BundleFile("iglesia"));
+		BundleServer.Copy("iglesia", Application.persistentDataPath);
 		m.loadedBundles[1].isDownloaded = true;
 		m.RemoveAllBundlesFromCache();
 		Assert.False(File.Exists(BundleFile("iglesia")) || m.loadedBundles[1].isDownloaded);

@@ -38,7 +38,7 @@ public class GalleryTests {
 		Play.Do("click GalleryButton", "click FotografiasButton", "wait 0.05", "click PreviousButton", "click NextImageButton", "click NextImageButton");
 		Assert.Equal("3/3", Play.Text("ImageCount"));
 		Assert.Equal("no_disponible", Picture().mainTexture.name);
-		Play.Load(prepare: dir => File.Copy(Path.Combine(BundleServer.folder, "android_puente.unity3d"), Path.Combine(dir, "android_puente.unity3d")));
+		Play.Load(prepare: dir => BundleServer.Copy("puente", dir));
 		Play.WaitFor(() => MyBundleManager.instance.loadedBundles[2].isLoaded);
 		Play.Do("click GalleryButton", "click FotografiasButton", "wait 0.05", "click PreviousButton", "click NextImageButton", "click NextImageButton");
 		Assert.Equal("3/4", Play.Text("ImageCount"));

@@ -4,7 +4,7 @@ using Xunit;
 
 public class ThreeDTests {
 	static void LoadWithFirstBundle() {
-		Play.Load(prepare: dir => File.Copy(Path.Combine(BundleServer.folder, "android_ayuntamiento.unity3d"), Path.Combine(dir, "android_ayuntamiento.unity3d")));
+		Play.Load(prepare: dir => BundleServer.Copy("ayuntamiento", dir));
 		Play.WaitFor(() => MyBundleManager.instance.loadedBundles[0].isLoaded);
 	}
 
