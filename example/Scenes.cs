@@ -121,9 +121,6 @@ public static class Scenes {
 
 		GameObject ui = Obj("UI Root", null);
 		ui.transform.localScale = new Vector3(pixel, pixel, pixel);
-		GameObject anchor = Obj("AutoAnchor", ui);
-		anchor.AddComponent<UIAnchor>();
-		anchor.AddComponent<AutoAnchor>();
 		menus.generalBackGround = Sprite("GeneralBackground", ui, "fondo_general").gameObject;
 
 		// Menu bar, in the order of MenusManager.menuSelections, and the submenus in subMenuSelections' order.
@@ -137,7 +134,9 @@ public static class Scenes {
 			menus.menuOptions[i] = new MenuOptions { opcion = menuNames[i], manager = menuManagers[i], button = b };
 		}
 		credits.panel = Obj("CreditsPanel", ui, false);
-		Label("CreditsLabel", credits.panel, "Guía turística de la ciudad. Textos e imágenes de ejemplo.");
+		GameObject creditsLabel = Label("CreditsLabel", credits.panel, "Guía turística de la ciudad. Textos e imágenes de ejemplo.").gameObject;
+		creditsLabel.AddComponent<UIAnchor>();
+		creditsLabel.AddComponent<AutoAnchor>();
 		language.panel = Obj("LanguagePanel", ui, false);
 		GameObject languageButton = Button("LanguageChangeButton", language.panel, options, "ChangeLanguage");
 		options.spriteIdioma = languageButton.GetComponent<UISprite>();

@@ -98,7 +98,11 @@ public class MapTests {
 	[Fact]
 	public void GpsFixOutsideTheMapHidesTheOwnMarker() {
 		Play.Load();
-		Play.Do("click MapButton", "gps -1.7891 43.3381", "click GpsButton", "wait 1.1", "click ExitDownloadButton");
+		Play.Do("click MapButton", "gps -1.9000 43.3300", "click GpsButton", "wait 1.1");
+		Vector3 camera = Play.Find("MapCamera").transform.position;
+		Assert.Equal(101.67, camera.x, 2);
+		Assert.Equal(1, camera.y, 2);
+		Play.Do("gps -1.7891 43.3381", "click GpsButton", "wait 1.1", "click ExitDownloadButton");
 		Assert.True(Play.Shown("MiMarcador"));
 		Play.Do("gps -1.9000 43.3300", "click GpsButton", "wait 1.1");
 		Assert.False(Play.Shown("MiMarcador") || Play.Shown("DownloadWindow"));

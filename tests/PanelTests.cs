@@ -105,7 +105,10 @@ public class PanelTests {
 	[Fact]
 	public void AutoAnchorShiftsItsAnchorUp() {
 		Play.Load();
-		Assert.Equal(new Vector2(0, 0.05f), Play.Find("AutoAnchor").GetComponent<UIAnchor>().relativeOffset);
+		Play.Do("click CreditsButton");
+		Vector3 at = Play.Find("CreditsLabel").transform.localPosition;
+		Assert.Equal(0, at.x, 3);
+		Assert.Equal(24, at.y, 3);
 	}
 
 	[Fact]

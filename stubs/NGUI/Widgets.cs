@@ -57,8 +57,15 @@ public class UISlider : MonoBehaviour {
 	public float value;
 }
 
+/// <summary>Keeps its object at the centre of the screen, moved by relativeOffset times the screen's size, as the first active UI camera sees it.</summary>
 public class UIAnchor : MonoBehaviour {
 	public Vector2 relativeOffset;
+
+	void Update() {
+		Camera cam = System.Array.Find(Object.FindObjectsOfType<UICamera>(), c => c.gameObject.activeInHierarchy).camera;
+		Vector3 p = cam.ScreenToWorldPoint(new Vector3(Screen.width * (0.5f + relativeOffset.x), Screen.height * (0.5f + relativeOffset.y), 0));
+		transform.position = new Vector3(p.x, p.y, transform.position.z);
+	}
 }
 
 public class UIPanel : MonoBehaviour { }

@@ -72,7 +72,9 @@ namespace UnityEngine {
 			return c;
 		}
 		public T GetComponent<T>() where T : class { return components.OfType<T>().FirstOrDefault(); }
+		/// <summary>Those of this object and its children, leaving out inactive objects.</summary>
 		public T[] GetComponentsInChildren<T>() where T : class {
+			if (!activeInHierarchy) return new T[0];
 			List<T> list = new List<T>(components.OfType<T>());
 			foreach (Transform t in transform.children) list.AddRange(t.gameObject.GetComponentsInChildren<T>());
 			return list.ToArray();
