@@ -57,13 +57,17 @@ public class UISlider : MonoBehaviour {
 	public float value;
 }
 
-/// <summary>Keeps its object at the centre of the screen, moved by relativeOffset times the screen's size, as the first active UI camera sees it.</summary>
+/// <summary>Keeps its object at the centre of the screen, moved by relativeOffset times the screen's size, as the UI camera active at its start sees it.</summary>
 public class UIAnchor : MonoBehaviour {
 	public Vector2 relativeOffset;
+	Camera uiCamera;
+
+	void Start() {
+		uiCamera = System.Array.Find(FindObjectsOfType<UICamera>(), c => c.gameObject.activeInHierarchy).camera;
+	}
 
 	void Update() {
-		Camera cam = System.Array.Find(Object.FindObjectsOfType<UICamera>(), c => c.gameObject.activeInHierarchy).camera;
-		Vector3 p = cam.ScreenToWorldPoint(new Vector3(Screen.width * (0.5f + relativeOffset.x), Screen.height * (0.5f + relativeOffset.y), 0));
+		Vector3 p = uiCamera.ScreenToWorldPoint(new Vector3(Screen.width * (0.5f + relativeOffset.x), Screen.height * (0.5f + relativeOffset.y), 0));
 		transform.position = new Vector3(p.x, p.y, transform.position.z);
 	}
 }
