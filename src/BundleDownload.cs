@@ -57,9 +57,10 @@ public class BundleDownload : MonoBehaviour
 			string[] bundleSeparate = bundleName.Split('.');
 			string cachedAssetBundle = MyBundleManager.instance.pathURL + bundleName;
 			DebugManager.instance.Insert("In DownloadBundle,cachedAssetBundle before write:"+cachedAssetBundle);
-			FileStream cache = new FileStream(cachedAssetBundle, FileMode.Create);
-			cache.Write(download.bytes, 0, download.bytes.Length);
-			cache.Close();
+			using(FileStream cache = new FileStream(cachedAssetBundle, FileMode.Create)){
+				cache.Write(download.bytes, 0, download.bytes.Length);
+				cache.Close();
+			}
 			DebugManager.instance.Insert("In DownloadBundle,cachedAssetBundle after write:"+cachedAssetBundle);
 			DebugManager.instance.Insert("ha sido descargado el asset bundle "+bundleSeparate[0]);
 
@@ -76,7 +77,9 @@ public class BundleDownload : MonoBehaviour
 	/// </summary>
 	public void Stop()
 	{
-		download.Dispose();
+		if(download!=null){
+			download.Dispose();
+		}
 		StopCoroutine("DownloadBundle");
 		DownloadsHUDManager.instance.DownloadCancelledSuccesfully();
 	}

@@ -148,11 +148,11 @@ public class MyBundleManager : MonoBehaviour {
 	public Object GetAsset(int index, string asset){
 		LoadedBundle lb = loadedBundles[index];
 		Debug.Log("Images/" + asset);
-		// Falls back to project resources when the bundle does not hold the asset.
-		if(lb.bundle.Load(asset)!=null){
+		// Falls back to project resources when the bundle is not loaded or does not hold the asset.
+		if(lb.bundle!=null && lb.bundle.Load(asset)!=null){
 			return lb.bundle.Load(asset);
 		}
-		return Resources.LoadAssetAtPath("Images/" + asset, typeof(Object));
+		return Resources.Load("Images/" + asset);
 	}
 	
 	public List<ImageInfo> GetImagesByTags(List<string> tags){
@@ -197,6 +197,12 @@ public class MyBundleManager : MonoBehaviour {
 			File.Delete(targetPath);
 
 			loadedBundles[idBundle]._isDownloaded = false;
+			// Unloads the bundle too, so that downloading it again can load it.
+			if(loadedBundles[idBundle].bundle!=null){
+				loadedBundles[idBundle].bundle.Unload(false);
+				loadedBundles[idBundle].bundle = null;
+			}
+			loadedBundles[idBundle]._isLoaded = false;
 		}
 	}
 

@@ -64,9 +64,9 @@ public class Videos : MonoBehaviour {
         // Looks up the link under the last UI raycast hit, so the label needs a collider that
         // receives the click.
         string url = lbl.GetUrlAtPosition(UICamera.lastHit.point);
-        Application.OpenURL(url);
+        if(!string.IsNullOrEmpty(url)){Application.OpenURL(url);}
 
         Debug.Log("Clicked on: " + url);
-		if(url!=" "){Debug.Log("open url");}
+		if(!string.IsNullOrEmpty(url)){Debug.Log("open url");}
 	}
 }

@@ -102,9 +102,14 @@ public class DownloadTests {
 		Assert.Null(m.GetTextureOfPackage(0, 7));
 		Assert.Equal(256, ((Texture)m.GetAsset(0, "portada")).width);
 		Assert.Equal(64, ((Texture)m.GetAsset(0, "puente_1")).width);
+		Assert.Equal(64, ((Texture)m.GetAsset(1, "iglesia_1")).width);
 		Assert.Equal("pagina2", m.loadedBundles[0].GetTextureForBookPage(1).name);
 		m.RemovePackageFromCache(0);
-		Assert.False(File.Exists(BundleFile("ayuntamiento")) || m.loadedBundles[0].isDownloaded);
+		Assert.False(File.Exists(BundleFile("ayuntamiento")) || m.loadedBundles[0].isDownloaded || m.loadedBundles[0].isLoaded);
+		BundleServer.Copy("ayuntamiento", Application.persistentDataPath);
+		m.LoadPackage(m.loadedBundles[0]);
+		Play.WaitFor(() => m.loadedBundles[0].isLoaded);
+		Assert.Equal(640, m.GetTextureByName("ayuntamiento_3").width);
 		BundleServer.Copy("iglesia", Application.persistentDataPath);
 		m.loadedBundles[1].isDownloaded = true;
 		m.RemoveAllBundlesFromCache();

@@ -105,12 +105,22 @@ namespace UnityEngine {
 			return loaded[path] = file == null ? null : Assets.Make(file, File.ReadAllBytes(file));
 		}
 		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-		public static Object LoadAssetAtPath(string assetPath, Type type) { return Load(assetPath); }
 	}
 
-	/// <summary>A zip file; Load finds an entry by its name without extension.</summary>
+	/// <summary>A zip file; Load finds an entry by its name without extension. As in Unity, a bundle cannot
+	/// be loaded again from the same file until the earlier one is unloaded.</summary>
 	public class AssetBundle : Object {
+		static HashSet<string> open = new HashSet<string>();
 		Dictionary<string, Object> assets = new Dictionary<string, Object>();
+		string source;
+
+		internal static AssetBundle Open(string source, byte[] zip) {
+			if (!open.Add(source)) {
+				Debug.LogError("Cannot load the asset bundle " + source + ": it is already loaded");
+				return null;
+			}
+			return new AssetBundle(zip) { source = source };
+		}
 
 		internal AssetBundle(byte[] zip) {
 			using (ZipArchive archive = new ZipArchive(new MemoryStream(zip))) {
@@ -122,6 +132,7 @@ namespace UnityEngine {
 			}
 		}
 		public Object Load(string name) { Object o; return assets.TryGetValue(name, out o) ? o : null; }
+		public void Unload(bool unloadAllLoadedObjects) { open.Remove(source); assets.Clear(); }
 	}
 
 	public static class Caching {

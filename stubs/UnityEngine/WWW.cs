@@ -15,8 +15,10 @@ namespace UnityEngine {
 		byte[] data;
 		string mError;
 		AssetBundle mBundle;
+		readonly string url;
 
 		public WWW(string url) {
+			this.url = url;
 			Task.Run(() => Fetch(url));
 		}
 
@@ -51,7 +53,7 @@ namespace UnityEngine {
 		public float progress { get { return done ? 1 : total > 0 ? (float)Interlocked.Read(ref received) / total : 0; } }
 		public byte[] bytes { get { return done && mError == null ? data : new byte[0]; } }
 		public int size { get { return bytes.Length; } }
-		public AssetBundle assetBundle { get { return mBundle ?? (mBundle = done && mError == null ? new AssetBundle(data) : null); } }
+		public AssetBundle assetBundle { get { return mBundle ?? (mBundle = done && mError == null ? AssetBundle.Open(url, data) : null); } }
 
 		/// <summary>Stops a fetch still running.</summary>
 		public void Dispose() { cancel.Cancel(); }
