@@ -72,8 +72,9 @@ public class LoadedBundle {
 
 	public Texture GetTextureForBookPage(int idPage){
 		foreach(ImageInfo imgI in images){
-			// idPage must be within bookPagesImages; a name not found in images returns null.
-			if(imgI.name==bookPagesImages[idPage]){
+			// idPage must be within bookPagesImages; a name not found in images, or a bundle not
+			// loaded, returns null.
+			if(imgI.name==bookPagesImages[idPage] && bundle!=null){
 				return bundle.Load(imgI.name) as Texture;
 			}
 		}

@@ -106,6 +106,7 @@ public class DownloadTests {
 		Assert.Equal("pagina2", m.loadedBundles[0].GetTextureForBookPage(1).name);
 		m.RemovePackageFromCache(0);
 		Assert.False(File.Exists(BundleFile("ayuntamiento")) || m.loadedBundles[0].isDownloaded || m.loadedBundles[0].isLoaded);
+		Assert.Null(m.loadedBundles[0].GetTextureForBookPage(1));
 		BundleServer.Copy("ayuntamiento", Application.persistentDataPath);
 		m.LoadPackage(m.loadedBundles[0]);
 		Play.WaitFor(() => m.loadedBundles[0].isLoaded);
